@@ -1,0 +1,18 @@
+using System.Windows;
+using KaKaSongGame;
+using RalleRix.Logic;
+
+namespace KaKaSongGame
+{
+    public class CardPresenter : ICardPresenter
+    {
+        /// <summary>
+        /// Every call builds a new GameCard for the given card, and views are never reused.
+        /// </summary>
+        public FrameworkElement CreateCardView(CardInMap cardim)
+        {
+            GameCard g = new GameCard() { CardData = cardim};
+            return g;
+        }
+    }
+}

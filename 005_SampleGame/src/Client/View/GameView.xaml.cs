@@ -1,0 +1,34 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace SampleGame.Client.View
+{
+    public partial class GameView : UserControl
+    {
+        public GameView()
+        {
+            InitializeComponent();
+        }
+        Action<SampleGameAction> _playeraction;
+        /// <summary>
+        /// Subscribes for a single pick; each call adds another handler, so calling twice before a
+        /// pick sends the choice twice.
+        /// </summary>
+        public void RequireAction(Action<SampleGameAction> playeraction)
+        {
+            _playeraction = playeraction;
+            playeraPanel.PlayerActionChanged += playeraPanel_PlayerActionChanged;
+        }
+
+        void playeraPanel_PlayerActionChanged(object sender, EventArgs e)
+        {
+            // Unsubscribing first makes this a one-shot response, so later clicks in the same
+            // round send nothing.
+            playeraPanel.PlayerActionChanged -= playeraPanel_PlayerActionChanged;
+            _playeraction(playeraPanel.PlayerAction);
+        }
+    }
+}
