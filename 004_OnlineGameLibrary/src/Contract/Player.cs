@@ -9,7 +9,7 @@ namespace OnlineGameLibrary.Contract
     /// server updates a field.
     /// </summary>
     [DataContract(Namespace = "http://gameservice")]
-    public class Player : INotifyPropertyChanged
+    public partial class Player : INotifyPropertyChanged
     {
         private string playerid;
 

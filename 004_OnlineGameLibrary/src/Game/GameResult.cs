@@ -14,5 +14,9 @@ namespace OnlineGameLibrary.Game
         Error,
         [EnumMember]
         Terminated,
+        [EnumMember]
+        Void,
+        [EnumMember]
+        GameDone,
     }
 }

@@ -110,7 +110,7 @@ namespace OnlineGameLibrary.MessageEx
         
         #region MessageDefinedMethods
 
-        public static Message CreateMessage(this MessageDefine msgdef, object body, params object[] headers)
+        public static Message CreateMessage(this MessageDefine msgdef, object body = null, params object[] headers)
         {
             // Header values are positional: headers[i] pairs with HeaderDefines[i], so the count
             // must match exactly.
