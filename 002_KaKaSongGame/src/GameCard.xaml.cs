@@ -85,16 +85,16 @@ namespace KaKaSongGame
 
             switch (d)
             {
-                case RotationDegree.Top:
+                case RotationDegree.D0:
                     angle = 0;
                     break;
-                case RotationDegree.Right:
+                case RotationDegree.D90:
                     angle = 90;
                     break;
-                case RotationDegree.Bottom:
+                case RotationDegree.D180:
                     angle = 180;
                     break;
-                case RotationDegree.Left:
+                case RotationDegree.D270:
                     angle = 270;
                     break;
             }

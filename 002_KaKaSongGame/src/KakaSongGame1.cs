@@ -45,6 +45,7 @@ namespace KaKaSongGame
             _mainpagevm.GameInfo = gameroom.GameInfo;
             _mainpagev = new MainPage();
             _mainpagev.DataContext = _mainpagevm;
+            _mainpagevm.PlayerActionUI = _mainpagev.playerlist;
         }
 
         public override FrameworkElement GameUI

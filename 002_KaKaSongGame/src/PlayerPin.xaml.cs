@@ -52,25 +52,25 @@ namespace KaKaSongGame
                      var player = o as PlayerPin;
                      switch ((OpenDirection)e.NewValue)
                      {
-                         // Middle centres the pin on both axes; each compass value pins one edge
+                         // Center centres the pin on both axes; each compass value pins one edge
                          // and centres the other axis.
-                         case OpenDirection.Middle:
+                         case OpenDirection.Center:
                              player.VerticalAlignment = System.Windows.VerticalAlignment.Center;
                              player.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
                              break;
-                         case OpenDirection.West:
+                         case OpenDirection.Left:
                              player.VerticalAlignment = System.Windows.VerticalAlignment.Center;
                              player.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
                              break;
-                         case OpenDirection.North:
+                         case OpenDirection.Top:
                              player.VerticalAlignment = System.Windows.VerticalAlignment.Top;
                              player.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
                              break;
-                         case OpenDirection.East:
+                         case OpenDirection.Right:
                              player.VerticalAlignment = System.Windows.VerticalAlignment.Center;
                              player.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
                              break;
-                         case OpenDirection.South:
+                         case OpenDirection.Bottom:
                              player.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
                              player.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
                              break;

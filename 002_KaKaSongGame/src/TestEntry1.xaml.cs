@@ -14,14 +14,14 @@ namespace KaKaSongGame
         }
 
         /// <summary>
-        /// Shows a monastery card in gc1. Only CardType is set, and every other card field keeps
+        /// Shows a church card in gc1. Only CardType is set, and every other card field keeps
         /// its default.
         /// </summary>
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             var card = new RalleRix.Logic.CardInMap(){Card = new RalleRix.Logic.Card()
                                                            {
-                                                               CardType = RalleRix.Logic.CardType.Monastery
+                                                               CardType = RalleRix.Logic.CardType.Church
                                                            }};
 
             this.gc1.CardData = card;
