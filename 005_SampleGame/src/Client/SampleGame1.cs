@@ -64,6 +64,15 @@ namespace SampleGame.Client
             }
         }
 
+        /// <summary>
+        /// GAME_RESULT comes with no audience, so it is handled here as for a player.
+        /// </summary>
+        public override void onGameAction(DateTime duetime, Message msg)
+        {
+            onPlayerAction(null, duetime, msg);
+            base.onGameAction(duetime, msg);
+        }
+
         public override void onPlayerLeave(string PlayerID)
         {
         }

@@ -8,6 +8,7 @@ namespace SampleGame.Client
     /// <summary>
     /// Factory the game library uses to build this game's client object and its welcome screen.
     /// </summary>
+    [ExportGameLoader(IdentityName = "jsb")]
     public class SampleGameLoader : IGameLoader
     {
         public GameBase CreateGame(GameRoom gameroom, Player curplayer, IPlayerDuplexChannel channel)
