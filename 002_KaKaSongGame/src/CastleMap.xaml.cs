@@ -28,6 +28,8 @@ namespace KaKaSongGame
         private PlayerPin _pincandidate;
         private int _pinrow, _pincolumn;
 
+        private MainPageViewModel _mainpagevm;
+
         public CastleMap()
         {
             InitializeComponent();
@@ -37,18 +39,11 @@ namespace KaKaSongGame
             SizeChanged += new SizeChangedEventHandler(CastleMap_SizeChanged);
         }
 
-        MainPageViewModel _MainPageVM;
-        public MainPageViewModel MainPageVM
-        {
-            get { return _MainPageVM; }
-            set { _MainPageVM = value; }
-        }
-
         void CastleMap_Loaded(object sender, RoutedEventArgs e)
         {
-            MainPageVM = DataContext as MainPageViewModel;
-            MainPageVM.MapWindow.PropertyChanged += new PropertyChangedEventHandler(MapWindow_PropertyChanged);
-            foreach (var player in MainPageVM.PlayerList)
+            _mainpagevm = DataContext as MainPageViewModel;
+            _mainpagevm.MapWindow.PropertyChanged += new PropertyChangedEventHandler(MapWindow_PropertyChanged);
+            foreach (var player in _mainpagevm.PlayerList)
                 player.PropertyChanged += new PropertyChangedEventHandler(Player_PropertyChanged);
             ScrollToWindow();
         }
@@ -76,8 +71,8 @@ namespace KaKaSongGame
 
         void ScrollToWindow()
         {
-            scroll.X = -MainPageVM.MapWindow.X;
-            scroll.Y = -MainPageVM.MapWindow.Y;
+            scroll.X = -_mainpagevm.MapWindow.X;
+            scroll.Y = -_mainpagevm.MapWindow.Y;
         }
 
         /// <summary>
@@ -87,7 +82,7 @@ namespace KaKaSongGame
         void Player_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             var player = sender as PlayerViewModel;
-            bool isme = player.GamePlayer == MainPageVM.PlayerMe;
+            bool isme = player.GamePlayer == _mainpagevm.PlayerMe;
             if (e.PropertyName == "PlayerState")
             {
                 if (player.PlayerState == PlayerVMState.PutCardComplete)
@@ -124,7 +119,7 @@ namespace KaKaSongGame
             var bitmap = new WriteableBitmap((int)(board.Width * 0.1), (int)(board.Height * 0.1));
             bitmap.Render(board, new ScaleTransform() { ScaleX = 0.1, ScaleY = 0.1 });
             bitmap.Invalidate();
-            MainPageVM.MiniMapImage = bitmap;
+            _mainpagevm.MiniMapImage = bitmap;
         }
 
         /// <summary>
@@ -210,14 +205,14 @@ namespace KaKaSongGame
         private void ok_Click(object sender, RoutedEventArgs e)
         {
             if (_cardcandidate != null && _cardcandidate.Parent != null
-                && MainPageVM.CardMap.TestSetCard(_cardcandidate.CardData))
+                && _mainpagevm.CardMap.TestSetCard(_cardcandidate.CardData))
             {
-                MainPageVM.SetCard(_cardcandidate.CardData);
+                _mainpagevm.SetCard(_cardcandidate.CardData);
             }
             else if (_pincandidate != null && _pincandidate.Parent != null
-                && MainPageVM.CardMap.TestSetOwner(_pinrow, _pincolumn, _pincandidate.Position, MainPageVM.PlayerMe))
+                && _mainpagevm.CardMap.TestSetOwner(_pinrow, _pincolumn, _pincandidate.Position, _mainpagevm.PlayerMe))
             {
-                MainPageVM.SetOwner(true, _pinrow, _pincolumn, _pincandidate.Position);
+                _mainpagevm.SetOwner(true, _pinrow, _pincolumn, _pincandidate.Position);
             }
             else
             {
@@ -229,7 +224,7 @@ namespace KaKaSongGame
 
         private void skip_Click(object sender, RoutedEventArgs e)
         {
-            MainPageVM.SetOwner(false, 0, 0, OpenDirection.Center);
+            _mainpagevm.SetOwner(false, 0, 0, OpenDirection.Center);
             EndAction();
         }
     }
