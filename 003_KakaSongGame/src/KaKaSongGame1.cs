@@ -27,6 +27,8 @@ namespace KakaSongGame
 
         private Player curplayer = null;
 
+        private bool _stopflag = false;
+
         public KaKaSongGame1(GameRoom gameroom)
             : base(gameroom)
         {
@@ -60,7 +62,8 @@ namespace KakaSongGame
             // The first player in room order always takes the first turn.
             curplayer = GameRoom.Players[0];
 
-            while (true)
+            // After StopRun no new turn begins; the turn in progress finishes first.
+            while (!_stopflag)
             {
                 // Set to null by GetNext when the room has emptied, which ends the game as void.
                 if (null == curplayer)
@@ -262,6 +265,7 @@ namespace KakaSongGame
 
         public override void StopRun()
         {
+            _stopflag = true;
         }
     }
 }

@@ -82,9 +82,16 @@ namespace ServerGameTests
         {
             GameResult? ended = null;
             game.BeginRun(e => ended = e.Result);
+            p1.Next(GAME_BEGIN);
             game.OnPlayerLeave("p2");
-            game.StopRun();
             Assert.Equal(GameResult.Error, ended);
+
+            // The round in progress finishes, and no new one begins.
+            p1.Next(REQUEST_ACTION);
+            p1.Answer(RESPONSE_ACTION, SampleGameAction.Rock);
+            p2.Answer(RESPONSE_ACTION, SampleGameAction.Rock);
+            p1.Next(GAME_RESULT);
+            Assert.Null(p1.Next(TimeSpan.FromSeconds(1.5)));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace ServerGameTests
         GameResult? ended;
         readonly ManualResetEvent endedevent = new ManualResetEvent(false);
 
-        void Start(int puppets)
+        GameBase Start(int puppets)
         {
             var config = new GameConfig();
             config.ConfigDict[GlobalConst.PlayerWaitingTime_Config] = 1;
@@ -30,6 +30,7 @@ namespace ServerGameTests
                 ended = e.Result;
                 endedevent.Set();
             });
+            return game;
         }
 
         /// <summary>
@@ -132,6 +133,17 @@ namespace ServerGameTests
             DeclineFromNowOn();
             p1.Next(FENMEVIKGameMessageDefines.RESPONSE_PUT_CARD);
             RequestCard("p2");
+        }
+
+        [Fact]
+        public void StopRunLetsTheTurnInProgressFinishAndBeginsNoOther()
+        {
+            var game = Start(0);
+            RequestCard("p1");
+            game.StopRun();
+            p1.Answer(FENMEVIKGameMessageDefines.RESPONSE_PUT_CARD, null);
+            p1.Next(FENMEVIKGameMessageDefines.RESPONSE_PUT_CARD);
+            Assert.Null(p1.Next(TimeSpan.FromSeconds(2)));
         }
 
         [Fact]

@@ -186,8 +186,8 @@ namespace SampleGame.Server
 
         public override void OnPlayerLeave(string playerid)
         {
-            // Ends the game with Error but does not set the stop flag, so the round loop keeps
-            // going.
+            // Ends the game with Error and, as StopRun does, lets no new round begin.
+            this._stopflag = true;
             if(_gameend!=null)
                 _gameend(new GameEndEventArgs(){Result=GameResult.Error});
         }
