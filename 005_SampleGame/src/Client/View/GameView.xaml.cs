@@ -14,12 +14,13 @@ namespace SampleGame.Client.View
         }
         Action<SampleGameAction> _playeraction;
         /// <summary>
-        /// Subscribes for a single pick; each call adds another handler, so calling twice before a
-        /// pick sends the choice twice.
+        /// Subscribes for a single pick; a handler left by an earlier call is removed first, so one
+        /// pick sends one choice however often this is called.
         /// </summary>
         public void RequireAction(Action<SampleGameAction> playeraction)
         {
             _playeraction = playeraction;
+            playeraPanel.PlayerActionChanged -= playeraPanel_PlayerActionChanged;
             playeraPanel.PlayerActionChanged += playeraPanel_PlayerActionChanged;
         }
 
