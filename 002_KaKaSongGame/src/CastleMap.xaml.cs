@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -45,6 +46,12 @@ namespace KaKaSongGame
             _mainpagevm.MapWindow.PropertyChanged += new PropertyChangedEventHandler(MapWindow_PropertyChanged);
             foreach (var player in _mainpagevm.PlayerList)
                 player.PropertyChanged += new PropertyChangedEventHandler(Player_PropertyChanged);
+            _mainpagevm.CardMap.RegionCompleted += (s, arg) => arg.Region.OwnerPuppets.ForEach(RemovePin);
+            _mainpagevm.CardMap.RegionMerged += (s, arg) =>
+            {
+                if (arg.Result.RemovedPuppet != null)
+                    RemovePin(arg.Result.RemovedPuppet);
+            };
             ScrollToWindow();
         }
 
@@ -104,6 +111,15 @@ namespace KaKaSongGame
                 _cells[operation.Row, operation.Column].Children.Add(
                     new PlayerPin() { PuppetColor = player.PlayerColor, Position = operation.Direction, Width = 30, Height = 30 });
             }
+        }
+
+        /// <summary>
+        /// Takes the pin of a token that the rules gave back off its tile.
+        /// </summary>
+        void RemovePin(PlayerPuppet puppet)
+        {
+            var cell = _cells[puppet.Position.Row, puppet.Position.Column];
+            RemoveFromParent(cell.Children.OfType<PlayerPin>().FirstOrDefault(pin => pin.Position == puppet.Position.OpenDirection));
         }
 
         void ShowCard(CardInMap cardim)

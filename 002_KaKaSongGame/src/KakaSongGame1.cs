@@ -131,6 +131,7 @@ namespace KaKaSongGame
                         else
                         {
                             gplayervm.PlayerState = PlayerVMState.Timeout;
+                            _mainpagevm.PlayerActionUI.PlayerActionTimeout(gplayervm.GamePlayer);
                         }
                     });
                     
@@ -176,6 +177,7 @@ namespace KaKaSongGame
                         else
                         {
                             gplayervm.PlayerState = PlayerVMState.Timeout;
+                            _mainpagevm.PlayerActionUI.PlayerActionTimeout(gplayervm.GamePlayer);
                         }
                     });
                     

@@ -50,8 +50,8 @@ namespace KaKaSongGame
         }
 
         /// <summary>
-        /// Adds one piece icon per allowed piece, each animated for one second when it moves
-        /// between panels.
+        /// Shows the player's tokens left, following the rules' count as tokens are placed and
+        /// given back.
         /// </summary>
         void GPlayerContainer_Loaded(object sender, RoutedEventArgs e)
         {
@@ -59,7 +59,23 @@ namespace KaKaSongGame
             var playervm = (me.DataContext as PlayerViewModel);
             _playercontainerdict[playervm.GamePlayer.ID] = me;
             var pinsp = me.FindName("pinsp") as Panel;
-            for (int i = 0; i < MainPageVM.PuppetNumber; i++)
+            playervm.GamePlayer.PropertyChanged += (s, arg) =>
+            {
+                if (arg.PropertyName == "PuppetRemain")
+                    ShowPins(pinsp, playervm);
+            };
+            ShowPins(pinsp, playervm);
+        }
+
+        /// <summary>
+        /// One piece icon per token left, each animated for one second when it moves between
+        /// panels.
+        /// </summary>
+        void ShowPins(Panel pinsp, PlayerViewModel playervm)
+        {
+            while (pinsp.Children.Count > playervm.GamePlayer.PuppetRemain)
+                pinsp.Children.RemoveAt(pinsp.Children.Count - 1);
+            for (int i = pinsp.Children.Count; i < playervm.GamePlayer.PuppetRemain; i++)
             {
                 var pin = new PlayerPin() { PuppetColor = playervm.PlayerColor, Width = 30, Height = 30 };
                 FluidMoveBehavior fb = new FluidMoveBehavior() { Duration = TimeSpan.FromMilliseconds(1000) };
@@ -84,8 +100,7 @@ namespace KaKaSongGame
         }
 
         /// <summary>
-        /// Placing a piece or card ends the player's countdown without running its timeout
-        /// callback.
+        /// Placing a piece ends the player's countdown without running its timeout callback.
         /// </summary>
         public void SetOwner(int row, int col, OpenDirection dir, GamePlayer player)
         {
@@ -94,11 +109,15 @@ namespace KaKaSongGame
             timer.DeactiveTimer(false);
         }
 
+        /// <summary>
+        /// Placing the card ends the countdown and runs its callback, which takes the drawn card out
+        /// of the player's panel; the board shows the placed tile.
+        /// </summary>
         public void SetCard(CardInMap cardim, GamePlayer player)
         {
             var container = GetPlayerHeaderContainer(player.ID);
             var timer = container.FindName("actiontimer") as ActionTimer;
-            timer.DeactiveTimer(false);
+            timer.DeactiveTimer(true);
         }
 
         /// <summary>

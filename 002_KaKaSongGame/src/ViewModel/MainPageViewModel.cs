@@ -21,8 +21,7 @@ namespace KaKaSongGame.ViewModel
         private Action<Message> _messagechannel;
 
         /// <summary>
-        /// Seven colours, assigned by player order; more than seven players would index past the
-        /// end of this array.
+        /// Seven colours, assigned by player order; they repeat from the eighth player on.
         /// </summary>
         private Color[] PresetColors = new Color[]{ Colors.Red,
                                                     Colors.Green,
@@ -52,7 +51,7 @@ namespace KaKaSongGame.ViewModel
             // same order gives a player the same colour.
             for(int i=0;i<PlayerList.Count;i++)
             {
-                PlayerList[i].PlayerColor = PresetColors[i];
+                PlayerList[i].PlayerColor = PresetColors[i % PresetColors.Length];
             }
             PlayerMe = players.First(p => p.ID == playermeid);
             // The card map is built from the full player list and the piece count, so both must be
