@@ -36,17 +36,17 @@ namespace RalleRix.Logic
                     break;
 
                 case RotationDegree.D90:
-                    data = this.Card.CastleData >> 8;
+                    data = (int)((uint)this.Card.CastleData >> 8);
                     data |= ((this.Card.CastleData & 0Xff) << 24);
                     break;
 
                 case RotationDegree.D180:
-                    data = this.Card.CastleData >> 16;
+                    data = (int)((uint)this.Card.CastleData >> 16);
                     data |= ((this.Card.CastleData & 0Xffff) << 16);
                     break;
 
                 case RotationDegree.D270:
-                    data = this.Card.CastleData >> 24;
+                    data = (int)((uint)this.Card.CastleData >> 24);
                     data |= ((this.Card.CastleData & 0Xffffff) << 8);
                     break;
 
@@ -64,17 +64,17 @@ namespace RalleRix.Logic
                     break;
 
                 case RotationDegree.D90:
-                    data = this.Card.RoadData >> 8;
+                    data = (int)((uint)this.Card.RoadData >> 8);
                     data |= ((this.Card.RoadData & 0Xff) << 24);
                     break;
 
                 case RotationDegree.D180:
-                    data = this.Card.RoadData >> 16;
+                    data = (int)((uint)this.Card.RoadData >> 16);
                     data |= ((this.Card.RoadData & 0Xffff) << 16);
                     break;
 
                 case RotationDegree.D270:
-                    data = this.Card.RoadData >> 24;
+                    data = (int)((uint)this.Card.RoadData >> 24);
                     data |= ((this.Card.RoadData & 0Xffffff) << 8);
                     break;
 
@@ -144,8 +144,8 @@ namespace RalleRix.Logic
         private Dictionary<OpenDirection, int> SeparateInt(int data)
         {
             var result = new Dictionary<OpenDirection, int>();
-            // The cast to int keeps the Left byte in the lowest bits after the shift.
-            result[OpenDirection.Left] = (int)(data & 0xFF000000) >> 24;
+            // The mask widens the data to a long, so the Left byte is shifted down without a sign.
+            result[OpenDirection.Left] = (int)((data & 0xFF000000) >> 24);
             result[OpenDirection.Top] = (data & 0x00FF0000) >> 16;
             result[OpenDirection.Right] = (data & 0x0000FF00) >> 8;
             result[OpenDirection.Bottom] = (data & 0x000000FF);

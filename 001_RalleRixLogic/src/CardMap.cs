@@ -41,8 +41,8 @@ namespace RalleRix.Logic
         }
 
         /// <summary>
-        /// A region can be claimed only by a player with a token left and only while nobody holds a
-        /// token in it.
+        /// A region can be claimed only by a player with a token left and only while it is not
+        /// complete and nobody holds a token in it.
         /// </summary>
         public bool TestSetOwner(RegionInMap region, GamePlayer player)
         {
@@ -50,7 +50,7 @@ namespace RalleRix.Logic
             {
                 return false;
             }
-            if (region.OwnerPuppets.Count == 0)
+            if (region.OwnerPuppets.Count == 0 && !region.IsComplete)
             {
                 return true;
             }
@@ -183,13 +183,13 @@ namespace RalleRix.Logic
         }
 
         /// <summary>
-        /// A tile fits only on an empty cell, with every placed neighbour's facing edge
+        /// A tile fits only on an empty cell of the grid, with every placed neighbour's facing edge
         /// connectable, and, after the first tile, at least one neighbour.
         /// </summary>
         public bool TestSetCard(CardInMap cardim)
         {
             var cardinmap = GetCard(cardim.Row, cardim.Column);
-            if (cardinmap != null)
+            if (cardinmap != null || cardim.Row < 0 || cardim.Column < 0 || cardim.Row >= SIZE || cardim.Column >= SIZE)
             {
                 return false;
             }
@@ -409,9 +409,9 @@ namespace RalleRix.Logic
                         var firstregion = matchregions[0];
                         for(int i = matchregions.Count-1; i >= 1; i--)
                         {
-                            // A region matched twice through two edges is skipped instead of being
-                            // merged with itself.
-                            if(firstregion==matchregions[i])
+                            // A region matched through several edges is merged once, and the first
+                            // region is never merged with itself.
+                            if(matchregions.IndexOf(matchregions[i]) < i)
                             {
                                 continue;
                             }

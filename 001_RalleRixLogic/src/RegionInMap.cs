@@ -155,13 +155,17 @@ namespace RalleRix.Logic
                     // A road keeps one owner at most; only the first puppet of the other region
                     // counts.
                     if (OwnerPuppets.Count == 0 && regionInMap.OwnerPuppets.Count > 0)
+                    {
                         OwnerPuppets.Add(regionInMap.OwnerPuppets[0]);
+                        TakeOwnerTime = regionInMap.TakeOwnerTime;
+                    }
                     else if (OwnerPuppets.Count > 0 && regionInMap.OwnerPuppets.Count > 0)
                     {
                         // The earlier claim wins: if this region was claimed later, its owner is
-                        // refunded and replaced.
+                        // refunded and replaced, along with the claim time.
                         if (TakeOwnerTime > regionInMap.TakeOwnerTime)
                         {
+                            TakeOwnerTime = regionInMap.TakeOwnerTime;
                             OwnerPuppets[0].Player.OwnedRegionCount = OwnerPuppets[0].Player.OwnedRegionCount - 1;
                             OwnerPuppets[0].Player.PuppetRemain = OwnerPuppets[0].Player.PuppetRemain + 1;
                             result.RemovedPuppet = OwnerPuppets[0];

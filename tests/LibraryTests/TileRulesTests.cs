@@ -130,6 +130,34 @@ namespace LibraryTests
         }
 
         [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void JoinedRoadTakesOverTheClaimTimeOfItsOwner(bool middleclaimed)
+        {
+            // A straight road between two road ends, joined by a straight road on each side; p1's
+            // claim is always the earliest.
+            var map = NewMap(3);
+            Put(map, p1, At(StraightRoad, 5, 2, RotationDegree.D90), At(Blank, 4, 2), At(Blank, 4, 1), At(Blank, 4, 0),
+                At(Blank, 4, 3), At(Blank, 4, 4), At(RoadEnd, 5, 0, RotationDegree.D270), At(RoadEnd, 5, 4, RotationDegree.D90));
+            map.SetOwner(5, middleclaimed ? 0 : 4, middleclaimed ? OpenDirection.Right : OpenDirection.Left, p1);
+            System.Threading.Thread.Sleep(20);
+            map.SetOwner(5, middleclaimed ? 4 : 0, middleclaimed ? OpenDirection.Left : OpenDirection.Right, p2);
+            if (middleclaimed)
+            {
+                System.Threading.Thread.Sleep(20);
+                map.SetOwner(5, 2, OpenDirection.Left, p2);
+            }
+
+            Put(map, p2, At(StraightRoad, 5, 1, RotationDegree.D90), At(StraightRoad, 5, 3, RotationDegree.D90));
+
+            var road = map.GetRegion(5, 2, OpenDirection.Left);
+            Assert.True(road.IsComplete);
+            Assert.Same(p1, Assert.Single(road.OwnerPuppets).Player);
+            Assert.Equal(5, p1.Score);
+            Assert.Equal(0, p2.Score);
+        }
+
+        [Theory]
         [InlineData(true)]
         [InlineData(false)]
         public void JoinedCastleKeepsEveryOwnerOnceAndGivesBackTheSecondToken(bool sameplayer)
@@ -166,7 +194,46 @@ namespace LibraryTests
         }
 
         [Fact]
-        public void ClaimIsRefusedWithoutATokenOrOnAClaimedRegion()
+        public void TileJoiningARegionThroughTwoEdgesMergesItOnce()
+        {
+            var map = NewMap(3);
+            var merged = new List<RegionMergeResult>();
+            map.RegionMerged += (s, e) => merged.Add(e.Result);
+
+            // A castle on the left, listed first, and a castle bending round above and to the
+            // right of the gap at 5,5.
+            Put(map, p1, At(CastleLeft, 5, 4, RotationDegree.D180), At(Blank, 4, 4),
+                At(new Card { CardType = CardType.Castle, CastleData = 0x00000101 }, 4, 5),
+                At(new Card { CardType = CardType.Castle, CastleData = 0x01000001 }, 4, 6),
+                At(new Card { CardType = CardType.Castle, CastleData = 0x01010000 }, 5, 6));
+            map.SetOwner(5, 4, OpenDirection.Right, p1);
+            map.SetOwner(4, 5, OpenDirection.Bottom, p2);
+
+            Put(map, p1, At(new Card { CardType = CardType.Castle, CastleData = 0x01010100 }, 5, 5));
+
+            Assert.Null(Assert.Single(merged).RemovedPuppet);
+            var castle = map.GetRegion(5, 5, OpenDirection.Left);
+            Assert.True(castle.IsComplete);
+            Assert.Equal(2, castle.OwnerPuppets.Count);
+            Assert.Equal(5, p2.Score);
+            Assert.Equal(3, p2.PuppetRemain);
+        }
+
+        [Fact]
+        public void RotationMovesEveryEdgeByteWhateverItsValue()
+        {
+            var castle = new Card { CardType = CardType.Castle, CastleData = unchecked((int)0x80800000) };
+            var road = new Card { CardType = CardType.Road, RoadData = unchecked((int)0x80000000) };
+
+            Assert.Equal(2, At(castle, 0, 0).GetInnerConnectEdges(OpenDirection.Left).Count);
+            Assert.Equal(CardType.Empty, At(castle, 0, 0, RotationDegree.D90).GetEdge(OpenDirection.Left).EdgeCardType);
+            Assert.Equal(CardType.Empty, At(castle, 0, 0, RotationDegree.D180).GetEdge(OpenDirection.Left).EdgeCardType);
+            Assert.Equal(CardType.Empty, At(road, 0, 0, RotationDegree.D270).GetEdge(OpenDirection.Top).EdgeCardType);
+            Assert.Equal(CardType.Road, At(road, 0, 0, RotationDegree.D270).GetEdge(OpenDirection.Bottom).EdgeCardType);
+        }
+
+        [Fact]
+        public void ClaimIsRefusedWithoutATokenOrOnAClaimedOrCompletedRegion()
         {
             var map = NewMap(1);
             Put(map, p1, At(CastleLeft, 5, 5, RotationDegree.D180), At(RoadEnd, 5, 4));
@@ -178,6 +245,10 @@ namespace LibraryTests
             Assert.Throws<Exception>(() => map.SetOwner(5, 4, OpenDirection.Bottom, p1));
             Assert.True(map.TestSetOwner(5, 4, OpenDirection.Bottom, p2));
             Assert.False(map.TestSetOwner(5, 4, OpenDirection.Left, p2));
+
+            Put(map, p1, At(RoadEnd, 6, 4, RotationDegree.D180));
+            Assert.True(map.GetRegion(6, 4, OpenDirection.Top).IsComplete);
+            Assert.False(map.TestSetOwner(6, 4, OpenDirection.Top, p2));
         }
 
         [Fact]
