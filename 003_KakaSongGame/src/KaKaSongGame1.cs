@@ -223,7 +223,7 @@ namespace KakaSongGame
         {
             // One buffered copy is needed because a Message can be read only once; each player
             // gets a fresh message from the buffer.
-            MessageBuffer buffer = msg.CreateBufferedCopy(GameRoom.Players.Count);
+            MessageBuffer buffer = msg.CreateBufferedCopy(int.MaxValue);
             // Locked on the shared player list so it cannot change during the send loop.
             lock (GameRoom.Players)
             {
