@@ -41,7 +41,7 @@ namespace LibraryTests
 
             public override void onPlayerAction(string PlayerID, DateTime duetime, Message message)
             {
-                Calls.Add("player " + PlayerID + " " + message.GetAction());
+                Calls.Add("player " + PlayerID + " " + message.GetAction() + " " + message.GetBody<string>());
             }
 
             public override void onGameAction(DateTime duetime, Message msg)
@@ -75,7 +75,7 @@ namespace LibraryTests
             channel.Receive(RoomMove.CreateMessage("z").SetAudience(new List<string> { "p1" }));
             channel.Receive(RoomMove.CreateMessage("z"));
 
-            Assert.Equal(new List<string> { "player p1 MOVE", "player p2 MOVE", "game MOVE" }, game.Calls);
+            Assert.Equal(new List<string> { "player p1 MOVE x", "player p2 MOVE x", "game MOVE" }, game.Calls);
         }
 
         [Fact]

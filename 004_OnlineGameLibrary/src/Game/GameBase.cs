@@ -81,14 +81,15 @@ namespace OnlineGameLibrary.Game
             List<string> plst = msg.GetAudience();
             DateTime duetime = msg.GetDueTime();
             // No audience means a game-wide message; otherwise each listed player gets its own
-            // call with the same message.
+            // call with its own copy of the message, as a message body can be read only once.
             if (plst == null)
                 onGameAction(duetime, msg);
             else
             {
+                MessageBuffer buffer = msg.CreateBufferedCopy(int.MaxValue);
                 foreach (string playerid in plst)
                 {
-                    onPlayerAction(playerid, duetime, msg);
+                    onPlayerAction(playerid, duetime, buffer.CreateMessage());
                 }
             }
         }
