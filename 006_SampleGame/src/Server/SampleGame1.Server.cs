@@ -173,7 +173,7 @@ namespace SampleGame.Server
         private void SendMessageToAllPlayer(Message msg)
         {
             // Each send needs its own copy because a Message can be read only once.
-            var buff = msg.CreateBufferedCopy(GameRoom.Players.Count);
+            var buff = msg.CreateBufferedCopy(int.MaxValue);
             lock (GameRoom.Players)
             {
                 foreach (var player in GameRoom.Players)
