@@ -29,7 +29,7 @@ namespace KaKaSongGame
         {
             highlightsb.Begin();
         
-            MyTimer.DelayExcute(TimeSpan.FromSeconds(5), () => { highlightsb.Stop(); });
+            MyTimer.DelayExcute(TimeSpan.FromSeconds(secs), () => { highlightsb.Stop(); });
         }
 
         public static readonly DependencyProperty CardDataProperty =
