@@ -15,11 +15,12 @@ namespace SampleGame.Client.View
         }
 
         /// <summary>
-        /// Hands are added on Loaded, so before it fires PlayerAction reads None and setting it
-        /// changes no hand.
+        /// Hands are added on the first Loaded only, so before it fires PlayerAction reads None and
+        /// setting it changes no hand.
         /// </summary>
         void PlayerHandPanel_Loaded(object sender, RoutedEventArgs e)
         {
+            this.Loaded -= PlayerHandPanel_Loaded;
             handp.Children.Add(new Hand(SampleGameAction.Paper));
             handp.Children.Add(new Hand(SampleGameAction.Rock));
             handp.Children.Add(new Hand(SampleGameAction.Scissors));
