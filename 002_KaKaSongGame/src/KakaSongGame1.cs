@@ -64,7 +64,7 @@ namespace KaKaSongGame
         public override void onPlayerAction(string playername, DateTime duetime, Message message)
         {
             var messagescope = MessageUtil.GetScope(message);
-            if ("http://game" == messagescope)
+            if (GameMessageDefines.Namespace == messagescope)
             {
                 var action = MessageUtil.GetAction(message);
                 var audience = MessageUtil.GetAudience(message).First();

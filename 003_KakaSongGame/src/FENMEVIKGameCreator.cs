@@ -4,10 +4,9 @@ using OnlineGameLibrary.Game;
 namespace KakaSongGame
 {
     /// <summary>
-    /// Registers this creator under the same name as GlobalConst.GameIdentityName, so the two
-    /// strings must stay equal.
+    /// Registers this creator under GlobalConst.GameIdentityName, the name its GameInfo carries.
     /// </summary>
-    [ExportGameCreator(IdentityName = "Carcassonne")]
+    [ExportGameCreator(IdentityName = GlobalConst.GameIdentityName)]
     public class FENMEVIKGameCreator : IGameCreator
     {
         public OnlineGameLibrary.Contract.GameInfo GetGameInfo()

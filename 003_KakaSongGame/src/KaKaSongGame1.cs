@@ -36,8 +36,8 @@ namespace KakaSongGame
 
             // Both config values are unboxed straight to Int32, so the dictionary must hold boxed
             // ints under these exact keys, or the cast throws.
-            playerwaitingtime = TimeSpan.FromSeconds((Int32)gameroom.GameConfig.ConfigDict["Player waiting time"]);
-            puppetcount = (Int32)gameroom.GameConfig.ConfigDict["Player Puppets number"];
+            playerwaitingtime = TimeSpan.FromSeconds((Int32)gameroom.GameConfig.ConfigDict[GlobalConst.PlayerWaitingTime_Config]);
+            puppetcount = (Int32)gameroom.GameConfig.ConfigDict[GlobalConst.PlayerPuppetCount_Config];
 
             _cardset = new CardSet();
             // Board players are built from the room's roster at construction, so anyone joining

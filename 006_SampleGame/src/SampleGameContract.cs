@@ -14,14 +14,14 @@ namespace SampleGame
         /// The body type is object because the request carries no payload; clients answer with
         /// RESPONSE_ACTION.
         /// </summary>
-        public static readonly MessageDefine REQUEST_ACTION = new MessageDefine("http://game", "REQUEST_ACTION", typeof(object));
-        public static readonly MessageDefine RESPONSE_ACTION = new MessageDefine("http://game", "RESPONSE_ACTION", typeof(SampleGameAction));
+        public static readonly MessageDefine REQUEST_ACTION = new MessageDefine(Namespace, "REQUEST_ACTION", typeof(object));
+        public static readonly MessageDefine RESPONSE_ACTION = new MessageDefine(Namespace, "RESPONSE_ACTION", typeof(SampleGameAction));
         /// <summary>
         /// The result message reuses the action name "RESPONSE_PUT_CARD", so clients must match on
         /// that string, not on GAME_RESULT.
         /// </summary>
-        public static readonly MessageDefine GAME_RESULT = new MessageDefine("http://game", "RESPONSE_PUT_CARD", typeof(SampleGameResult));
-        public static readonly MessageDefine GAME_BEGIN = new MessageDefine("http://game", "GAME_BEGIN", typeof(TimeSpan));
+        public static readonly MessageDefine GAME_RESULT = new MessageDefine(Namespace, "RESPONSE_PUT_CARD", typeof(SampleGameResult));
+        public static readonly MessageDefine GAME_BEGIN = new MessageDefine(Namespace, "GAME_BEGIN", typeof(TimeSpan));
     }
     
 

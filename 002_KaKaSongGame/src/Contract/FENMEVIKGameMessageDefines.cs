@@ -14,15 +14,15 @@ namespace KakaSongGame.Contract
         /// operation, or nothing for a rejected action.
         /// </summary>
         public static readonly MessageDefine REQUEST_PUT_CARD =
-            new MessageDefine("http://game", "REQUEST_PUT_CARD", typeof(RalleRix.Logic.Card));
+            new MessageDefine(Namespace, "REQUEST_PUT_CARD", typeof(RalleRix.Logic.Card));
         public static readonly MessageDefine REQUEST_PUT_PUPPET =
-            new MessageDefine("http://game", "REQUEST_PUT_PUPPET", typeof(object));
+            new MessageDefine(Namespace, "REQUEST_PUT_PUPPET", typeof(object));
 
         public static readonly MessageDefine RESPONSE_PUT_CARD =
-            new MessageDefine("http://game", "RESPONSE_PUT_CARD", typeof(RalleRix.Logic.CardInMap));
+            new MessageDefine(Namespace, "RESPONSE_PUT_CARD", typeof(RalleRix.Logic.CardInMap));
         public static readonly MessageDefine RESPONSE_PUT_PUPPET =
-            new MessageDefine("http://game", "RESPONSE_PUT_PUPPET", typeof(PuppetOperation));
+            new MessageDefine(Namespace, "RESPONSE_PUT_PUPPET", typeof(PuppetOperation));
         public static readonly MessageDefine RESPONSE_INVALID_ACTION =
-            new MessageDefine("http://game", "RESPONSE_INVALID_ACTION", typeof(object));
+            new MessageDefine(Namespace, "RESPONSE_INVALID_ACTION", typeof(object));
     }
 }

@@ -1,13 +1,14 @@
 using System.Windows;
 using OnlineGameLibrary.Contract;
 using OnlineGameLibrary.Game;
+using KakaSongGame;
 
 namespace KaKaSongGame.OnlineGame
 {
     /// <summary>
     /// The identity name is the key the host platform uses to find this loader.
     /// </summary>
-    [OnlineGameLibrary.Game.ExportGameLoaderAttribute(IdentityName = "Carcassonne")]
+    [OnlineGameLibrary.Game.ExportGameLoaderAttribute(IdentityName = GlobalConst.GameIdentityName)]
     public class FENMEVIKGameLoader:IGameLoader
     {
         /// <summary>

@@ -12,19 +12,19 @@ namespace KakaSongGame.Contract
     public class FENMEVIKGameMessageDefines : GameMessageDefines
     {
         public static readonly MessageDefine REQUEST_PUT_CARD
-            = new MessageDefine("http://game", "REQUEST_PUT_CARD", typeof(Card));
+            = new MessageDefine(Namespace, "REQUEST_PUT_CARD", typeof(Card));
         public static readonly MessageDefine REQUEST_PUT_PUPPET
-            = new MessageDefine("http://game", "REQUEST_PUT_PUPPET", typeof(object));
+            = new MessageDefine(Namespace, "REQUEST_PUT_PUPPET", typeof(object));
         public static readonly MessageDefine RESPONSE_PUT_CARD
-            = new MessageDefine("http://game", "RESPONSE_PUT_CARD", typeof(CardInMap));
+            = new MessageDefine(Namespace, "RESPONSE_PUT_CARD", typeof(CardInMap));
         /// <summary>
         /// The same define carries both the player's answer and the server's echo. A null body from
         /// the server means the claim was refused.
         /// </summary>
         public static readonly MessageDefine RESPONSE_PUT_PUPPET
-            = new MessageDefine("http://game", "RESPONSE_PUT_PUPPET", typeof(PuppetOperation));
+            = new MessageDefine(Namespace, "RESPONSE_PUT_PUPPET", typeof(PuppetOperation));
 
         public static readonly MessageDefine RESPONSE_INVALID_ACTION
-            = new MessageDefine("http://game", "RESPONSE_INVALID_ACTION", typeof(object));
+            = new MessageDefine(Namespace, "RESPONSE_INVALID_ACTION", typeof(object));
     }
 }

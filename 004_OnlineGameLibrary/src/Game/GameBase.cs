@@ -63,7 +63,7 @@ namespace OnlineGameLibrary.Game
         {
             // Only messages scoped to the game are passed on; messages of other scopes, such as
             // room messages, are ignored here.
-            if (@"http://game" == e.Message.GetScope())
+            if (GameMessageDefines.Namespace == e.Message.GetScope())
             {
                 onMessageReceived(e.Message);
             }
