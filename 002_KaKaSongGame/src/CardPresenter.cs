@@ -11,8 +11,7 @@ namespace KaKaSongGame
         /// </summary>
         public FrameworkElement CreateCardView(CardInMap cardim)
         {
-            GameCard g = new GameCard() { CardData = cardim};
-            return g;
+            return new GameCard() { CardData = cardim };
         }
     }
 }

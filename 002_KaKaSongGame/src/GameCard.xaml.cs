@@ -54,7 +54,7 @@ namespace KaKaSongGame
             // hex digits, joined by an underscore.
             string imgpath = "/KaKaSongGame.Client;component/CardImages/" + Byte4ToString(cardim.Card.CastleData) + "_" + Byte4ToString(cardim.Card.RoadData) + ".jpg";
             img1.Source = new BitmapImage(new Uri(imgpath, UriKind.Relative));
-            (img1.RenderTransform as System.Windows.Media.RotateTransform).Angle = (double)AngleTransform(cardim.Rotation);
+            (img1.RenderTransform as System.Windows.Media.RotateTransform).Angle = AngleTransform(cardim.Rotation);
            
            
             // A freshly shown card cannot be rotated by click until CanRotate is set again.

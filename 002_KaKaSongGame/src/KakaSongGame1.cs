@@ -120,7 +120,7 @@ namespace KaKaSongGame
                             }
                             else
                             {
-                                gplayervm.CardInMap = cardim as CardInMap;
+                                gplayervm.CardInMap = cardim;
                                 gplayervm.PlayerState = PlayerVMState.PutCardComplete;
                                 // The map is updated before the action UI, each with the same card
                                 // and player.
@@ -168,7 +168,7 @@ namespace KaKaSongGame
                                 else
                                 {
                                     gplayervm.PlayerState = PlayerVMState.PutPuppetComplete;
-                                    gplayervm.PuppetOperation = puppet as PuppetOperation;
+                                    gplayervm.PuppetOperation = puppet;
                                     _mainpagevm.CardMap.SetOwner(puppet.Row, puppet.Column, puppet.Direction, gplayervm.GamePlayer);
                                     _mainpagevm.PlayerActionUI.SetOwner(puppet.Row, puppet.Column, puppet.Direction, gplayervm.GamePlayer);
                                 }

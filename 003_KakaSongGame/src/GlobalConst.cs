@@ -31,7 +31,7 @@ namespace KakaSongGame
                         DefaultValue="6", ConfigConstrant="required,", Description="how many puppets can player have"},
                     new GameConfigItemDefine()
                         {ConfigName=PlayerWaitingTime_Config, ConfigValueType = typeof(Int32).ToString(),
-                            DefaultValue=(Int32)10, ConfigConstrant="empty", Description="how much time allowed for player action (seconds)"}
+                            DefaultValue=10, ConfigConstrant="empty", Description="how much time allowed for player action (seconds)"}
                 }
             };
 

@@ -229,8 +229,7 @@ namespace KakaSongGame
             {
                 foreach (var p in GameRoom.Players)
                 {
-                    Message newmsg = buffer.CreateMessage();
-                    p.SendMessageToPlayer(newmsg);
+                    p.SendMessageToPlayer(buffer.CreateMessage());
                 }
             }
         }

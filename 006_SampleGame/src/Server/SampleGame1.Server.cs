@@ -178,8 +178,7 @@ namespace SampleGame.Server
             {
                 foreach (var player in GameRoom.Players)
                 {
-                    var msg1 = buff.CreateMessage();
-                    player.SendMessageToPlayer(msg1);
+                    player.SendMessageToPlayer(buff.CreateMessage());
                 }
             }
         }
