@@ -113,15 +113,15 @@ namespace RalleRix.Logic
                 return result;
             }
 
-             Dictionary<OpenDirection, int> castledatas=null;
+             Dictionary<OpenDirection, int> edgedatas=null;
             switch( selfedge.EdgeCardType)
             {
                 case CardType.Castle:
-                    castledatas = SeparateInt(GetCastleData());
+                    edgedatas = SeparateInt(GetCastleData());
                     break;
 
                 case CardType.Road:
-                    castledatas = SeparateInt(GetRoadData());
+                    edgedatas = SeparateInt(GetRoadData());
                     break;
 
                 case CardType.Church:
@@ -133,7 +133,7 @@ namespace RalleRix.Logic
                     break;
             }
 
-            var connectdirections = castledatas.Where(p => p.Value == castledatas[dir]).Select(p => p.Key).ToList();
+            var connectdirections = edgedatas.Where(p => p.Value == edgedatas[dir]).Select(p => p.Key).ToList();
 
             foreach (var connectdirection in connectdirections)
                 result.Add(GetEdge(connectdirection));

@@ -61,7 +61,7 @@ namespace KaKaSongGame
         }
 
         
-        public override void onPlayerAction(string playername, DateTime duetime, Message message)
+        public override void onPlayerAction(string playerid, DateTime duetime, Message message)
         {
             var messagescope = MessageUtil.GetScope(message);
             if (GameMessageDefines.Namespace == messagescope)
@@ -80,16 +80,16 @@ namespace KaKaSongGame
                 {
                     // "as" yields null if the body is not a Card, and that null is passed on
                     // unchecked.
-                    var t = MessageUtil.GetMessage(FENMEVIKGameMessageDefines.REQUEST_PUT_CARD, message).MessageBodyContent as Card;
+                    var card = MessageUtil.GetMessage(FENMEVIKGameMessageDefines.REQUEST_PUT_CARD, message).MessageBodyContent as Card;
                     this.GameUI.Dispatcher.BeginInvoke(() =>
                         {
                             curplayervm.PlayerState = PlayerVMState.PutCard;
                             curplayervm.CardInMap = new CardInMap()
                             {
-                                Card = t,
+                                Card = card,
                                
                             };
-                            this._mainpagevm.PlayerActionUI.SetCardCandidate(t, curplayervm.GamePlayer);
+                            this._mainpagevm.PlayerActionUI.SetCardCandidate(card, curplayervm.GamePlayer);
                         });
                     
                 }
@@ -219,11 +219,11 @@ namespace KaKaSongGame
         /// Here the lookup runs inside the dispatcher callback, so an unknown name throws on the UI
         /// thread.
         /// </summary>
-        public override void onPlayerLeave(string playername)
+        public override void onPlayerLeave(string playerid)
         {
             this._mainpagev.Dispatcher.BeginInvoke(() =>
             {
-                var gplayervm = getPlayerVM(playername);
+                var gplayervm = getPlayerVM(playerid);
                 gplayervm.PlayerState = PlayerVMState.Leave;
             });
         }

@@ -49,30 +49,30 @@ namespace KaKaSongGame
                  {
                      // An OpenDirection value with no case below leaves the previous alignment in
                      // place.
-                     var player = o as PlayerPin;
+                     var pin = o as PlayerPin;
                      switch ((OpenDirection)e.NewValue)
                      {
                          // Center centres the pin on both axes; each compass value pins one edge
                          // and centres the other axis.
                          case OpenDirection.Center:
-                             player.VerticalAlignment = System.Windows.VerticalAlignment.Center;
-                             player.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
+                             pin.VerticalAlignment = System.Windows.VerticalAlignment.Center;
+                             pin.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
                              break;
                          case OpenDirection.Left:
-                             player.VerticalAlignment = System.Windows.VerticalAlignment.Center;
-                             player.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
+                             pin.VerticalAlignment = System.Windows.VerticalAlignment.Center;
+                             pin.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
                              break;
                          case OpenDirection.Top:
-                             player.VerticalAlignment = System.Windows.VerticalAlignment.Top;
-                             player.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
+                             pin.VerticalAlignment = System.Windows.VerticalAlignment.Top;
+                             pin.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
                              break;
                          case OpenDirection.Right:
-                             player.VerticalAlignment = System.Windows.VerticalAlignment.Center;
-                             player.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
+                             pin.VerticalAlignment = System.Windows.VerticalAlignment.Center;
+                             pin.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
                              break;
                          case OpenDirection.Bottom:
-                             player.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
-                             player.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
+                             pin.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
+                             pin.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
                              break;
                      }
                  }));
